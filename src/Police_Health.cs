@@ -1,0 +1,42 @@
+using UnityEngine;
+using System.Collections;
+
+public class Police_Health : MonoBehaviour {
+	// Use this for initialization
+
+	Animator anim;
+	public float health;
+	public hudScript UIMananerg;
+	void Start () {
+		
+		anim = GetComponent<Animator>();
+		UIMananerg = GameObject.Find("Hud").GetComponent<hudScript> ();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+
+	void ApplyDamage (float val) {
+		
+
+		
+		// Checked before subtracting, so death only plays on the hit after health reaches zero.
+		if (health <= 0.0f) {
+			anim.SetTrigger ("death");
+			StartCoroutine (Wait ());
+			
+		} else {
+			health -= val;
+			Debug.Log ("Hitting");
+		}
+	}
+
+	IEnumerator Wait ()
+	{
+		// Failure screen waits three seconds after death.
+		yield return new WaitForSeconds (3f);
+		UIMananerg.DisplayLevelFailed ();
+	}
+}
