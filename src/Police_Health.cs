@@ -6,6 +6,7 @@ public class Police_Health : MonoBehaviour {
 
 	Animator anim;
 	public float health;
+	bool dead;
 	public hudScript UIMananerg;
 	void Start () {
 		
@@ -24,6 +25,8 @@ public class Police_Health : MonoBehaviour {
 		
 		// Checked before subtracting, so death only plays on the hit after health reaches zero.
 		if (health <= 0.0f) {
+			if (dead) return;
+			dead = true;
 			anim.SetTrigger ("death");
 			StartCoroutine (Wait ());
 			

@@ -149,7 +149,7 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message) => Console.WriteLine($"{Time.time:0.00} s: {message}");
+		public static void Log(object message) => Console.WriteLine(message);
 		public static void LogError(object message) => Log(message);
 		public static void DrawRay(Vector3 start, Vector3 direction, Color color) { }
 	}

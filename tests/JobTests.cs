@@ -54,6 +54,7 @@ public class JobTests
 		Assert.False(levelFailed.activeSelf);
 		Run(0.2f);
 		Assert.True(levelFailed.activeSelf);
+		Assert.Single(triggers);
 	}
 
 	[Fact]
