@@ -55,10 +55,8 @@ public class Enemy : MonoBehaviour
         transform.LookAt(Player.transform.position);
         isGrounded = GroundChecking();
         targetPosition.x = playerCam.transform.position.x + offset;
-        Scene scene = SceneManager.GetActiveScene();
-        string activeScene = scene.name;
         // In Level4 the target keeps the enemy's own height, so the eased turn stays level.
-        if (activeScene == "Level4")
+        if (SceneManager.GetActiveScene().name == "Level4")
         {
             targetPosition.y = transform.position.y;
         }
