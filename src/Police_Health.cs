@@ -7,11 +7,11 @@ public class Police_Health : MonoBehaviour {
 	Animator anim;
 	public float health;
 	bool dead;
-	public hudScript UIMananerg;
+	public hudScript UIManager;
 	void Start () {
 		
 		anim = GetComponent<Animator>();
-		UIMananerg = GameObject.Find("Hud").GetComponent<hudScript> ();
+		UIManager = GameObject.Find("Hud").GetComponent<hudScript> ();
 	}
 	
 	// Update is called once per frame
@@ -40,6 +40,6 @@ public class Police_Health : MonoBehaviour {
 	{
 		// Failure screen waits three seconds after death.
 		yield return new WaitForSeconds (3f);
-		UIMananerg.DisplayLevelFailed ();
+		UIManager.DisplayLevelFailed ();
 	}
 }
