@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-// The start: plays the engine's part for one scene.
+// Plays the engine's part for one scene.
 public static class Program
 {
 	// Loads the scene, laid out as the editor would hold it.
